@@ -1,0 +1,42 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Xml.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+namespace Game_10
+{
+    class Cursor
+    {
+        public Texture2D nay, on;
+        public Vector2 cpos, onpos;
+        public Cursor() { }
+        public Cursor(Texture2D cur, Texture2D oncur, Vector2 pos)
+        {
+            on = oncur;
+            nay = cur;
+            cpos.X = pos.X - 26;
+            cpos.Y = pos.Y;
+            onpos.X = pos.X - 26;
+            onpos.Y = pos.Y - 38;
+        }
+    }
+#if WINDOWS || XBOX
+    static class Program
+    {
+        /// <summary>
+        /// 應用程式的主要進入點。
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (Game1 game = new Game1())
+            {
+                game.Run();
+            }
+        }
+    }
+#endif
+}
