@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -255,7 +254,7 @@ namespace Game_10
                     temp = 1; host.hp = 100;
                     tickn = 3;
                     immuetick = 0;
-                    score = 0; time = 0; ccheck = false; immue = false; temp = 1; die = false;
+                    score = 0; time = 0; ccheck = false; immue = false; immuechange = false; temp = 1; die = false;
                     host.fpos = fp;
                 }
                 if (state == 2)

@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -22,6 +21,17 @@ namespace Game_10
             cpos.Y = pos.Y;
             onpos.X = pos.X - 26;
             onpos.Y = pos.Y - 38;
+        }
+    }
+    static class SoundPlay
+    {
+        static SoundEffectInstance playing;//保留引用,循環的音樂才不會被回收
+        //XNA 3.x的Play(音量,音高,聲道,循環)
+        public static void Play(this SoundEffect sound, float volume, float pitch, float pan, bool loop)
+        {
+            playing = sound.CreateInstance();
+            playing.Volume = volume; playing.Pitch = pitch; playing.Pan = pan; playing.IsLooped = loop;
+            playing.Play();
         }
     }
 #if WINDOWS || XBOX
