@@ -29,6 +29,8 @@ namespace Game_10
         //XNA 3.x的Play(音量,音高,聲道,循環)
         public static void Play(this SoundEffect sound, float volume, float pitch, float pan, bool loop)
         {
+            if (!loop) { sound.Play(volume, pitch, pan); return; }//不循環的交給內建的實例池,不換掉音樂的引用
+            if (playing != null) playing.Dispose();
             playing = sound.CreateInstance();
             playing.Volume = volume; playing.Pitch = pitch; playing.Pan = pan; playing.IsLooped = loop;
             playing.Play();
