@@ -26,6 +26,7 @@ namespace Game_10
         Vector2 fp;//火的初始位置
         bool immuechange = false; //無敵閃爍用
         int tick = 0;//時間1秒用
+        bool spawncheck = true;//這一秒的怪物還沒生成(Update追趕時Draw會跳過tick為0的那一格)
         int immuetick = 0;//無敵時間清除
         int score = 0;//分數
         int time = 0;//時間
@@ -239,6 +240,7 @@ namespace Game_10
                 {
                     time++;
                     tick = 0;
+                    spawncheck = true;
                 }
                 //玩家死亡
                 if (host.hp <= 0)
@@ -335,8 +337,9 @@ namespace Game_10
                     Vector2[] g = new Vector2[2];
                     g[0].X = f; g[0].Y = num;
                     g[1].X = f1; g[1].Y = num1;
-                    if (tick % 60 == 0)
+                    if (spawncheck)
                     {
+                        spawncheck = false;
                         if (time % 60 == 0 && time != 0)
                         {
                             tickn += 2;
