@@ -389,7 +389,7 @@ namespace Game_10
                     Vector2 half = (Fonttime.MeasureString(time.ToString()) / 2);
                     spriteBatch.DrawString(Fonttime, duration, g1, Color.White, 0, half, 1.5f, SpriteEffects.None, 0);
                     spriteBatch.DrawString(Fonttime, "Score:" + score.ToString(), g2, Color.White, 0, half, 1.5f, SpriteEffects.None, 0);
-                    //畫奇狙條
+                    //畫血條
                     spriteBatch.Draw(HPBar, new Rectangle(50, 40, HPBar.Width, 22), new Rectangle(0, 19, HPBar.Width, 19), Color.Gray);
                     spriteBatch.Draw(HPBar, new Rectangle(50, 40, (int)(HPBar.Width * (host.hp / 100.0)), 22), new Rectangle(0,19, HPBar.Width, 19), Color.Green); 
                     spriteBatch.Draw(HPBar, new Rectangle(50, 40, HPBar.Width, 22), new Rectangle(0, 0, HPBar.Width, 19), Color.White); 
