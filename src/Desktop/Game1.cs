@@ -32,7 +32,7 @@ namespace Game_10
         int time = 0;//時間
         bool ccheck = false;//光標功能(是否按下)
         bool immue = false;//是否無敵中
-        int temp = 1;//生成怪物數量
+        int spawnnum = 1;//生成怪物數量
         bool die = false;//玩家是否死亡
         int state = 0;//一般是0...選說明到1參數不動...選離開到2參數減一重回0...選開始到1
         bool playcheck = false;//播放bgm
@@ -253,10 +253,10 @@ namespace Game_10
                 {
                     listmonster.Clear();
                     listportion.Clear();
-                    temp = 1; host.hp = 100;
+                    spawnnum = 1; host.hp = 100;
                     tickn = 3;
                     immuetick = 0;
-                    score = 0; time = 0; ccheck = false; immue = false; immuechange = false; temp = 1; die = false;
+                    score = 0; time = 0; ccheck = false; immue = false; immuechange = false; spawnnum = 1; die = false;
                     host.fpos = fp;
                 }
                 if (state == 2)
@@ -343,14 +343,14 @@ namespace Game_10
                         if (time % 60 == 0 && time != 0)
                         {
                             tickn += 2;
-                            temp -= 2;
+                            spawnnum -= 2;
                         }
                         if (time % 30 == 0 && time != 0)
                         {
-                            temp += 1;
+                            spawnnum += 1;
                             listportion.Add(new Portion(port));
                         }
-                        for (int i = 0; i < temp; i++)
+                        for (int i = 0; i < spawnnum; i++)
                             listmonster.Add(new Monster(mon1, mon2, mon3, g[i], host.fpos, tickn));
                     }
                     string duration = "Time:" + time.ToString();
