@@ -222,7 +222,7 @@ namespace Game_10
                 }
                 if (ks.IsKeyDown(Keys.D))
                 {
-                    if (host.fpos.X + host.Fire.Width < 1024)
+                    if (host.fpos.X + host.Fire.Width < graphics.PreferredBackBufferWidth)
                         host.fpos.X += host.Speed;
                 }
                 if (ks.IsKeyDown(Keys.W))
@@ -232,7 +232,7 @@ namespace Game_10
                 }
                 if (ks.IsKeyDown(Keys.S))
                 {
-                    if (host.fpos.Y + host.Fire.Height < 768)
+                    if (host.fpos.Y + host.Fire.Height < graphics.PreferredBackBufferHeight)
                         host.fpos.Y += host.Speed;
                 }
                 //每秒tick加++
@@ -331,9 +331,9 @@ namespace Game_10
                 {
                     //怪物生成
                     Random r = new Random();
-                    float f = r.Next(1024 - 139), f1 = r.Next(1024 - 139);
+                    float f = r.Next(graphics.PreferredBackBufferWidth - 139), f1 = r.Next(graphics.PreferredBackBufferWidth - 139);
                     Random rn = new Random();
-                    float num = rn.Next(768 - 148), num1 = rn.Next(768 - 148);
+                    float num = rn.Next(graphics.PreferredBackBufferHeight - 148), num1 = rn.Next(graphics.PreferredBackBufferHeight - 148);
                     Vector2[] g = new Vector2[2];
                     g[0].X = f; g[0].Y = num;
                     g[1].X = f1; g[1].Y = num1;
